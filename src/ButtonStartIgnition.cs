@@ -1,0 +1,45 @@
+using UnityEngine;
+
+public class ButtonStartIgnition : MonoBehaviour
+{
+	public void StartIgnition()
+	{
+		if (GameManager.CurrentPlanet.Origin == Planet.Type.Earth)
+		{
+			Launch();
+		}
+		else if (GameManager.CurrentPlanet.Origin == Planet.Type.Mars)
+		{
+			if (SingletonBehaviour<Countdown>.Instance.CanLaunch)
+			{
+				Launch();
+				// The Mars timer is reset only after a successful launch.
+				Countdown.ResetMarsLaunchTimer();
+			}
+			else
+			{
+				NotifyFuelStation();
+			}
+		}
+	}
+
+	void Launch()
+    {
+        SingletonBehaviour<Rocket>.Instance.StartCountdown();
+        SingletonBehaviour<Countdown>.Instance.StartCountdown();
+
+        // The button removes itself once the launch starts, so it cannot trigger a second one.
+        Destroy(gameObject);
+    }
+
+    void NotifyFuelStation()
+	{
+        ButtonFuelStation fuelStation = FindObjectOfType<ButtonFuelStation>();
+        if (fuelStation != null)
+        {
+            fuelStation.ShowTutorial();
+        } 
+       
+        SingletonBehaviour<Countdown>.Instance.LaunchFail();
+	}
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Called from animation events in the gacha scroll animation; the numeric arguments are volumes.
+/// </summary>
+public class GachaAudioProxy : MonoBehaviour {
+    public void PlayAudio()
+    {
+        SingletonBehaviour<AudioManager>.Instance.PlaySFX(SingletonBehaviour<AudioManager>.Instance.Clips.gachaScrollTick, 0.6f);
+    }
+
+    public void PlayEnd()
+    {
+        SingletonBehaviour<AudioManager>.Instance.PlaySFX(SingletonBehaviour<AudioManager>.Instance.Clips.stopGacha, 0.6f);
+    }
+
+    public void PlayReward()
+    {
+        SingletonBehaviour<AudioManager>.Instance.PlaySFX(SingletonBehaviour<AudioManager>.Instance.Clips.gachaWin, 0.65f);
+    }
+}
