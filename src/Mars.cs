@@ -57,7 +57,7 @@ public class Mars : SingletonBehaviour<Mars> {
         while(true) {
             // Waits in short polls until somebody is in range and the game ended on Mars, so the 5
             // to 15 second delay only starts counting then.
-            if(PeopleOnMars.Count <= 0 || SingletonBehaviour<GameManager>.Instance.EndReason != GameManager.EndSituation.OnMars) {
+            if(PeopleOnMars.Count <= 0 || SingletonBehaviour<GameManager>.Instance.EndReason != GameManager.EndSituation.LandedOnPlanet) {
                 yield return new WaitForSeconds(0.1f);
                 continue;
             }
@@ -83,7 +83,7 @@ public class Mars : SingletonBehaviour<Mars> {
 
     public void Place() {
         int currentScore = SingletonBehaviour<GameManager>.Instance.Score;
-        bool marsIsEnabled = GameManager.IsMarsEnabled();
+        bool marsIsEnabled = GameManager.IsPlanetEnabled(Planet.Type.Mars);
         Vector3 pos = Vector3.zero;
 
         if(SingletonBehaviour<GameManager>.Instance.IsMarsReachedMinus() && marsIsEnabled) {
@@ -100,15 +100,25 @@ public class Mars : SingletonBehaviour<Mars> {
         }
     }
 
+    public void LandPeople(int amount) {
+        for(int i = 0; i < amount; ++i) {
+            InstantiatePerson(LandNode.position, true);
+        }
+    }
+
     void InstantiatePerson() {
         Vector3 min = new Vector3(m_peopleArea.bounds.min.x, m_peopleArea.bounds.min.y, m_peopleArea.bounds.min.z);
         Vector3 max = new Vector3(m_peopleArea.bounds.max.x, m_peopleArea.bounds.max.y, m_peopleArea.bounds.max.z);
         Vector3 pos = new Vector3(Random.Range(min.x, max.x), Random.Range(min.y, max.y), Random.Range(min.z, max.z));
+        InstantiatePerson(pos, false);
+    }
+
+    void InstantiatePerson(Vector3 pos, bool justLanded) {
 
         GameObject go = GameObject.Instantiate(m_personPrefab, pos, Quaternion.identity);
         go.transform.parent = transform;
         PeopleOnMars mars = go.GetComponent<PeopleOnMars>();
-        mars.SetOnSurface();
+        mars.SetOnSurface(justLanded);
         // Only settlers that spawn inside the speech radius can ever be chosen to speak.
         if((go.transform.position - m_centerNode.position).magnitude <= m_maxRadiusForSpeechBubble) {
             PeopleOnMars.Add(mars);

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ExplosionFlash : SingletonBehaviour<ExplosionFlash>
+{
+    public Animation m_animation;
+
+    public void Flash()
+    {
+        m_animation.Play();
+    }
+}

@@ -1,0 +1,1 @@
+public enum GameState { PreLaunch, Launch, GameOver }

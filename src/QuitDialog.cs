@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class QuitDialog : UIPage
+{
+    public void Quit()
+    {
+        Application.Quit();
+    }
+}

@@ -1,0 +1,5 @@
+public class Rank
+{
+    public int Index;
+    public int PeopleOnMars;
+}

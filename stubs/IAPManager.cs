@@ -1,0 +1,13 @@
+// Stand-in for the in-app purchase store: every purchase comes back unpaid.
+using UnityEngine;
+
+public class IAPManager
+{
+    public static readonly IAPManager Instance = new IAPManager();
+
+    // Grants nothing: no-ads stays unowned.
+    public void BuyPremium()
+    {
+        Debug.Log("[store] premium: not paid");
+    }
+}
