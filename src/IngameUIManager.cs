@@ -200,6 +200,7 @@ public class IngameUIManager : SingletonBehaviour<IngameUIManager> {
         TopButtons.Appear();
         MainPage.Open();
         CustomizationPage.Close();
+        SetDefaultBackButtonAction();
     }
 
     public void OpenGachaPage()
