@@ -54,7 +54,10 @@ public static class SceneBuilder
         background.AddComponent<Shadow>();
         background.AddComponent<ColorPerPlanet>();
 
+        // The coin display starts before the manager, whose start may already pay welcome coins.
+        CoinDisplay coins = Make("Coins", canvas).AddComponent<CoinDisplay>();
         IngameUIManager ui = Make("IngameUIManager", canvas).AddComponent<IngameUIManager>();
+        ui.CoinDisplay = coins;
         BuildHud(ui, canvas);
         BuildMainPage(ui, canvas, onMars);
         BuildCustomization(ui, canvas);
@@ -113,7 +116,6 @@ public static class SceneBuilder
 
     private static void BuildHud(IngameUIManager ui, Transform canvas)
     {
-        ui.CoinDisplay = Make("Coins", canvas).AddComponent<CoinDisplay>();
         ui.CoinDisplay.m_visuals = Make("CoinVisuals", ui.CoinDisplay.transform);
         ui.CoinDisplay.m_amountText = MakeText("CoinAmount", ui.CoinDisplay.m_visuals.transform, "0");
         ui.CoinDisplay.m_addAmountText = MakeText("CoinAdd", ui.CoinDisplay.m_visuals.transform, "");
