@@ -94,7 +94,6 @@ public static class SceneBuilder
         // The surface that the rocket flies to: ground on the Mars layer, the box that settlers
         // spawn in, and the nodes.
         Mars mars = Make("Mars", null).AddComponent<Mars>();
-        mars.transform.position = new Vector3(0f, 5000f, 0f);
         GameObject ground = Make("Ground", mars.transform);
         ground.layer = LayerMask.NameToLayer("Mars");
         ground.AddComponent<BoxCollider>().size = new Vector3(300f, 10f, 300f);
@@ -107,6 +106,8 @@ public static class SceneBuilder
         mars.LandNode.localPosition = new Vector3(0f, 10f, 0f);
         mars.CameraNode = Make("CameraNode", mars.transform).transform;
         mars.m_centerNode = Make("CenterNode", mars.transform).transform;
+        // Placed after its children are made, as they keep their world position when parented.
+        mars.transform.position = new Vector3(0f, 5000f, 0f);
         mars.m_maxRadiusForSpeechBubble = 40f;
         mars.m_personPrefab = SettlerPrefab();
     }
