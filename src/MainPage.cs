@@ -15,6 +15,13 @@ public class MainPage : UIPage
         UpdateCustomizationIcon();
     }
 
+    // The icon follows an item equipped while the page was away.
+    public override void Open()
+    {
+        base.Open();
+        UpdateCustomizationIcon();
+    }
+
     public void UpdateCustomizationIcon()
     {
         m_customizationIcon.sprite = SaveData.GetLastUsedCustomizationItem().Sprite;
