@@ -121,7 +121,7 @@ public class CustomizationTests
         Assert.Equal("Alien", Sprite("PrizeItem"));
 
         game.Run("wait 7", "click Customize", "click OpenGacha");
-        Assert.True(TestGame.Shows("BuyAllOut"));
+        Assert.True(TestGame.Shows("BuyAllOut") && !TestGame.Shows("BuyUp"));
         game.Run("press BuyGacha", "release BuyGacha");
         Assert.Equal(100, SaveData.GetCoinAmount());
         Assert.False(TestGame.Shows("ScrollPrizes"));
