@@ -112,7 +112,11 @@ public class GameHost
                 return;
         }
 
-        Engine.Frame();
+        // A scene loaded at the end of the frame starts in the next one, before the screen is read.
+        if (Engine.Frame())
+        {
+            Engine.Frame();
+        }
         if (Engine.QuitRequested)
         {
             Quit();

@@ -352,6 +352,7 @@ public static class SceneBuilder
         countdown.m_seconds = MakeText("Seconds", countdown.m_timerContent.transform, "");
         countdown.m_notifyTimerAnim = Anim(countdown.m_timerContent, Clip("Notify", 0.5f));
         countdown.m_timerContent.SetActive(false);
+        countdown.m_countDownContainer.SetActive(false);
     }
 
     private static GameObject LoadingScreenPrefab()

@@ -64,10 +64,7 @@ public class GameManager : SingletonBehaviour<GameManager>
                 ui.OnPeakAchieved();
                 break;
             case EndSituation.LandedOnPlanet:
-                if (Mars.Instance != null)
-                {
-                    Mars.Instance.LandPeople(ResourceManager.CurrentPeopleInRocket);
-                }
+                Mars.Instance.LandPeople(ResourceManager.CurrentPeopleInRocket);
                 ResourceManager.MovePeopleToMars();
                 ui.ShowButtonsOnPlanetAfterLanding();
                 break;

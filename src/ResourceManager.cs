@@ -31,7 +31,11 @@ public static class ResourceManager
         IngameUIManager.Instance.PeopleDisplay.UpdateAmount();
     }
 
-    public static void ClearPeopleInRocket() => SaveData.SavePeopleInRocket(0);
+    public static void ClearPeopleInRocket()
+    {
+        SaveData.SavePeopleInRocket(0);
+        IngameUIManager.Instance.PeopleDisplay.UpdateAmount();
+    }
 
     public static void MovePeopleToMars()
     {

@@ -55,7 +55,8 @@ namespace UnityEngine
             s_objects.ToList().ForEach(Activate);
         }
 
-        public static void Frame()
+        // Answers whether the frame ended with a scene load.
+        public static bool Frame()
         {
             s_frame++;
             s_time += Time.deltaTime;
@@ -88,6 +89,7 @@ namespace UnityEngine
             }
             Input.EndFrame();
             s_inFrame = false;
+            return scene != null;
         }
 
         public static void SendToAll(string method, params object[] args)
