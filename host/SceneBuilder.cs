@@ -128,13 +128,18 @@ public static class SceneBuilder
 
         ui.TopButtons = Make("TopButtons", canvas).AddComponent<GenericContainer>();
         ui.TopButtons.m_appearAnim = Clip("Appear", 0.3f);
+        ui.TopButtons.m_appearAnim.AddEvent(new AnimationEvent { time = 0f, functionName = "ShowButtons" });
         ui.TopButtons.m_disappearClip = Clip("Disappear", 0.3f);
+        ui.TopButtons.m_disappearClip.AddEvent(new AnimationEvent { time = 0.3f, functionName = "HideButtons" });
         ui.TopButtons.m_animator = Anim(ui.TopButtons.gameObject, ui.TopButtons.m_appearAnim, ui.TopButtons.m_disappearClip);
         Transform top = ui.TopButtons.transform;
-        MakeButton("Settings", top, "SETTINGS", ui.OpenSettings);
-        MakeButton("Rank", top, "RANK", ui.OpenRankPage);
-        MakeButton("Help", top, "HELP", ui.OpenTutorial);
-        MakeButton("NoAds", top, "NO ADS", ui.PurchaseNoAds);
+        ui.TopButtons.gameObject.AddComponent<TopButtonsClipEvents>().m_buttons = new[]
+        {
+            MakeButton("Settings", top, "SETTINGS", ui.OpenSettings),
+            MakeButton("Rank", top, "RANK", ui.OpenRankPage),
+            MakeButton("Help", top, "HELP", ui.OpenTutorial),
+            MakeButton("NoAds", top, "NO ADS", ui.PurchaseNoAds)
+        };
 
         ui.m_dead = MakeText("CasualtyNotice", canvas, "PASSENGERS LOST").gameObject;
         ui.m_dead.SetActive(false);

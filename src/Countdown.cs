@@ -78,9 +78,8 @@ public class Countdown : SingletonBehaviour<Countdown>
 
     void OnPause()
     {
-        // Saves the remaining time for the current planet so OnUnpause or InitializeTime can
-        // restore it.
-        SaveData.SaveLaunchCooldown(TimeLeftForMarsLaunch, GameManager.CurrentPlanet.Origin);
+        // Saves the remaining Mars time so OnUnpause or InitializeTime can restore it.
+        SaveData.SaveLaunchCooldown(TimeLeftForMarsLaunch, Planet.Type.Mars);
     }
 
     void OnUnpause(int secondsSinceSuspend)

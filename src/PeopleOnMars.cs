@@ -195,8 +195,8 @@ public class PeopleOnMars : MonoBehaviour {
     }
 
     void FixedUpdate() {
-        // Only just-landed settlers move, and they stop once m_timer reaches 1. Settlers spawned
-        // through Mars.InstantiatePerson get the default false and never hop.
+        // Only settlers landed by Mars.LandPeople move, and they stop once m_timer reaches 1.
+        // Settlers placed when Mars starts never hop.
         if(!m_justLanded || m_timer >= 1f)
             return;
 

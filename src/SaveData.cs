@@ -40,7 +40,7 @@ public static class SaveData
 
     public static void SaveLastUsedCustomizationItem(CustomizationItem item) => PlayerPrefs.SetString("LastUsedCustomizationItem", item.Name);
 
-    public static bool OwnsNoAds() => PlayerPrefsX.GetBool("NoAds", false);
+    public static bool OwnsNoAds() => IAPManager.Instance.OwnsPremium();
     public static bool AudioEnabled() => PlayerPrefsX.GetBool("AudioEnabled", true);
     public static void SetAudioEnabled(bool enabled) => PlayerPrefsX.SetBool("AudioEnabled", enabled);
 

@@ -10,4 +10,10 @@ public class IAPManager
     {
         Debug.Log("[store] premium: not paid");
     }
+
+    // Premium brings no ads; the stand-in never has it.
+    public bool OwnsPremium()
+    {
+        return false;
+    }
 }

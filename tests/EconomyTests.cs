@@ -7,8 +7,6 @@ public class EconomyTests
 {
     static readonly string[] Mars = { "int CurrentPlanet=1", "int EngineCount=6", "int PeopleOnMars=1", "int AccessedMars=1", "int Tutorial_MarsUnlock=1" };
 
-    static bool Active(string name) => TestGame.Shows(name);
-
     [Fact]
     public void CoinGainShowsThenCountsAndASpendCountsAtOnce()
     {
@@ -20,10 +18,10 @@ public class EconomyTests
         game.Run("wait 0.8");
         Assert.Equal("60", TestGame.Text("CoinAmount"));
         game.Run("wait 1");
-        Assert.False(Active("CoinAdd"));
+        Assert.False(TestGame.Shows("CoinAdd"));
 
         game.Run("click AddPiece");
-        Assert.False(Active("CoinAdd"));
+        Assert.False(TestGame.Shows("CoinAdd"));
         Assert.InRange(int.Parse(TestGame.Text("CoinAmount")), 41, 59);
     }
 
@@ -51,16 +49,16 @@ public class EconomyTests
     public void SixthStageOpensColonizationTenthHidesButton()
     {
         using TestGame game = new TestGame("int Coins=10000", "int EngineCount=5");
-        Assert.True(Active("AddPieceTutorial"));
+        Assert.True(TestGame.Shows("AddPieceTutorial"));
         game.Run("click AddPiece");
-        Assert.False(Active("AddPieceTutorial"));
-        Assert.True(Active("MarsUnlockContent") && Active("AddPeople") && Active("Planet") && !Active("MarsLocked"));
+        Assert.False(TestGame.Shows("AddPieceTutorial"));
+        Assert.True(TestGame.Shows("MarsUnlockContent") && TestGame.Shows("AddPeople") && TestGame.Shows("Planet") && !TestGame.Shows("MarsLocked"));
 
         game.Restart();
-        Assert.False(Active("MarsUnlockContent"));
+        Assert.False(TestGame.Shows("MarsUnlockContent"));
         game.Run("click AddPiece", "click AddPiece", "click AddPiece", "click AddPiece");
         Assert.Equal(10, SaveData.GetEngineCount());
-        Assert.False(Active("AddPiece"));
+        Assert.False(TestGame.Shows("AddPiece"));
     }
 
     [Fact]
@@ -70,7 +68,7 @@ public class EconomyTests
         foreach (string[] prefs in cases)
         {
             using TestGame game = new TestGame(prefs);
-            Assert.False(Active("AddPieceTutorial"));
+            Assert.False(TestGame.Shows("AddPieceTutorial"));
         }
     }
 
@@ -79,14 +77,14 @@ public class EconomyTests
     {
         using TestGame game = new TestGame("int Coins=1000", "int EngineCount=6", "int Tutorial_MarsUnlock=1");
         game.Run("wait 0.1");
-        Assert.True(Active("AddPeopleTutorial"));
+        Assert.True(TestGame.Shows("AddPeopleTutorial"));
 
         string output = game.Run("press AddPeople");
         Assert.Contains("[sound] spawnPeople", output);
         Assert.Equal(995, SaveData.GetCoinAmount());
         Assert.Equal("1", TestGame.Text("PeopleAmount"));
         Assert.Equal("6", TestGame.Text("PeoplePrice"));
-        Assert.False(Active("AddPeopleTutorial"));
+        Assert.False(TestGame.Shows("AddPeopleTutorial"));
 
         game.Run("wait 0.38");
         Assert.Equal(2, ResourceManager.CurrentPeopleInRocket);
@@ -107,12 +105,12 @@ public class EconomyTests
         {
             game.Run("press AddPeople", "release AddPeople");
             Assert.Equal(0, ResourceManager.CurrentPeopleInRocket);
-            Assert.True(Active("AddPeopleNotActive") && !Active("AddPeopleActive"));
+            Assert.True(TestGame.Shows("AddPeopleNotActive") && !TestGame.Shows("AddPeopleActive"));
         }
         using (TestGame game = new TestGame(Mars))
         {
             game.Run("wait 0.1");
-            Assert.False(Active("AddPeopleTutorial"));
+            Assert.False(TestGame.Shows("AddPeopleTutorial"));
         }
     }
 
@@ -120,17 +118,17 @@ public class EconomyTests
     public void FuelStationUpgradeClearsMarsTimer()
     {
         using TestGame game = new TestGame([.. Mars, "int Coins=650", "int LaunchTimesMars=5", "float LaunchCooldownMars=600"]);
-        Assert.True(Active("Timer"));
+        Assert.True(TestGame.Shows("Timer"));
         game.Run("click FuelStationButton");
         Assert.Equal(550, SaveData.GetCoinAmount());
         Assert.Equal(1, SaveData.GetFuelStationLevel());
-        Assert.True(Active("Upgrade1") && !Active("Upgrade0"));
+        Assert.True(TestGame.Shows("Upgrade1") && !TestGame.Shows("Upgrade0"));
         Assert.Equal("200", TestGame.Text("FuelStationPrice"));
-        Assert.True(Active("TapToStart") && !Active("Timer"));
+        Assert.True(TestGame.Shows("TapToStart") && !TestGame.Shows("Timer"));
 
         game.Run("click FuelStationButton", "click FuelStationButton");
         Assert.Equal(3, SaveData.GetFuelStationLevel());
-        Assert.False(Active("FuelStationButton"));
+        Assert.False(TestGame.Shows("FuelStationButton"));
     }
 
     [Fact]
@@ -148,7 +146,7 @@ public class EconomyTests
         using TestGame game = new TestGame("int EngineCount=2", "int BestScore=100");
         Assert.Equal("100", TestGame.Text("BestScoreText"));
         game.Run("click Ignition", "wait 3");
-        Assert.False(Active("BestScoreContent"));
+        Assert.False(TestGame.Shows("BestScoreContent"));
         game.Run("tap", "wait 1.5", "tap", "wait 1.5");
         Assert.Equal(SaveData.GetBestScore().ToString(), TestGame.Text("BestScoreText"));
         Assert.True(SaveData.GetBestScore() > 100);
@@ -158,7 +156,8 @@ public class EconomyTests
     public void ButtonsClick()
     {
         using TestGame game = new TestGame();
-        Assert.Contains("[sound] buttonClick", game.Run("click Settings"));
+        game.Run("back");
+        Assert.Contains("[sound] buttonClick", game.Run("click Close"));
     }
 
     [Fact]

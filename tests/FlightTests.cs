@@ -29,10 +29,10 @@ public class FlightTests
         Assert.Contains("[ad] banner", output);
         Assert.Contains("[sound] countDown03", output);
         Assert.Equal("3", TestGame.Text("CountdownText"));
-        Assert.True(TestGame.Find<Animation>("TopButtons").isPlaying);
         Assert.False(TestGame.Shows("CoinVisuals") || TestGame.Shows("MainContent") || TestGame.Shows("Ignition"));
 
         Assert.Matches("countDown02(.|\n)*countDown01", game.Run("wait 1.5"));
+        Assert.False(TestGame.Shows("Settings"));
         game.Run("back");
         Assert.True(TestGame.Shows("PauseContent"));
     }
@@ -58,6 +58,14 @@ public class FlightTests
         PlayerPrefs.SetString("SuspendTimeStamp", DateTime.UtcNow.AddSeconds(-3600).ToString());
         game.Run("resume", "wait 0.1");
         Assert.Equal("0 0", TestGame.Text("Hours") + TestGame.Text("Minutes"));
+    }
+
+    [Fact]
+    public void MarsCooldownRunsAndIsSavedWhileOnEarth()
+    {
+        using TestGame game = new TestGame("int AccessedMars=1", "int PeopleOnMars=1", "int LaunchTimesMars=5", "float LaunchCooldownMars=600");
+        game.Run("wait 10", "pause");
+        Assert.InRange(SaveData.GetLaunchCooldown(Planet.Type.Mars), 589f, 591f);
     }
 
     [Fact]

@@ -189,7 +189,7 @@ public class PagesTests
     [Fact]
     public void NoAdsIsUnpaidAndAdsStay()
     {
-        using TestGame game = new TestGame();
+        using TestGame game = new TestGame("int NoAds=1");
         Assert.Contains("not paid", game.Run("click NoAds"));
         Assert.Contains("[ad] banner", game.Run("click Ignition"));
     }

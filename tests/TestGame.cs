@@ -19,7 +19,6 @@ public sealed class TestGame : IDisposable
     public TestGame(params string[] prefs)
     {
         m_prefsPath = Path.GetTempFileName();
-        // A start that is not the first, so that the first-launch tutorial stays away.
         // A start that is not the first and comes right after the last, so that neither the
         // first-launch tutorial nor the welcome page shows.
         File.WriteAllLines(m_prefsPath, new[] { "int FirstLaunch=0", "int Tutorial_HowToPlay=1", "string SuspendTimeStamp=" + DateTime.UtcNow });
@@ -49,8 +48,6 @@ public sealed class TestGame : IDisposable
         }
         return m_output.ToString().Substring(start);
     }
-
-    public string Screen() => GameHost.Screen();
 
     public static T Find<T>(string name) where T : Component => GameHost.Find(name).GetComponent<T>();
 

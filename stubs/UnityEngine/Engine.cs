@@ -62,9 +62,7 @@ namespace UnityEngine
             s_time += Time.deltaTime;
             s_inFrame = true;
             Input.BeginFrame();
-            for (int pass = 0; pass < 10 && RunStarts(); pass++)
-            {
-            }
+            RunStarts();
             if (Time.timeScale > 0f)
             {
                 Broadcast("FixedUpdate");
@@ -81,6 +79,8 @@ namespace UnityEngine
                 s_destroyQueue.RemoveAll(due.Contains);
                 due.ForEach(d => DestroyNow(d.Item1));
             }
+            // Objects shown in this frame start before any input can reach them.
+            RunStarts();
             string scene = s_pendingScene;
             s_pendingScene = null;
             if (scene != null)
@@ -162,21 +162,24 @@ namespace UnityEngine
             }
         }
 
-        static bool RunStarts()
+        // Starts repeat while a Start shows more objects.
+        static void RunStarts()
         {
-            bool any = false;
-            foreach (MonoBehaviour b in s_behaviours.ToList())
+            for (bool any = true; any;)
             {
-                if (b.m_awake && !b.m_started && b.isActiveAndEnabled)
+                any = false;
+                foreach (MonoBehaviour b in s_behaviours.ToList())
                 {
-                    any = b.m_started = true;
-                    if (Call(b, "Start") is IEnumerator routine)
+                    if (b.m_awake && !b.m_started && b.isActiveAndEnabled)
                     {
-                        b.StartCoroutine(routine);
+                        any = b.m_started = true;
+                        if (Call(b, "Start") is IEnumerator routine)
+                        {
+                            b.StartCoroutine(routine);
+                        }
                     }
                 }
             }
-            return any;
         }
 
         static void Broadcast(string method)
@@ -210,7 +213,7 @@ namespace UnityEngine
                     b.m_awake = true;
                     Call(b, "Awake");
                 }
-                if (b.m_enabled && !b.m_onEnable && go.activeInHierarchy && !b.m_destroyed)
+                if (!b.m_onEnable && go.activeInHierarchy && !b.m_destroyed)
                 {
                     b.m_onEnable = true;
                     Call(b, "OnEnable");
@@ -256,18 +259,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void EnabledChanged(Behaviour b)
-        {
-            if (b.m_enabled)
-            {
-                Activate(b.m_gameObject);
-            }
-            else
-            {
-                Disable(b as MonoBehaviour);
-            }
-        }
-
         static void DestroyAll(Func<GameObject, bool> which)
         {
             s_objects.Where(go => go.transform.m_parent is null && which(go)).ToList().ForEach(DestroyNow);
@@ -309,7 +300,6 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1f;
         public static float deltaTime => 0.02f * timeScale;
         public static float fixedDeltaTime => 0.02f;
-        public static float time => (float)Engine.s_time;
     }
 
     public enum RuntimePlatform

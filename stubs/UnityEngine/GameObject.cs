@@ -128,22 +128,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        internal bool m_enabled = true;
-
-        public bool enabled
-        {
-            get => m_enabled;
-            set
-            {
-                if (m_enabled != value)
-                {
-                    m_enabled = value;
-                    Engine.EnabledChanged(this);
-                }
-            }
-        }
-
-        public bool isActiveAndEnabled => m_enabled && !m_destroyed && m_gameObject.activeInHierarchy;
+        public bool isActiveAndEnabled => !m_destroyed && m_gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -203,7 +188,6 @@ namespace UnityEngine
         bool m_endOfFrame;
         int m_frame;
         double m_until;
-        Coroutine m_wait;
 
         // Runs to the next yield; a yielded IEnumerator runs nested at once.
         internal void Step()
@@ -230,7 +214,6 @@ namespace UnityEngine
                     continue;
                 }
                 m_until = top.Current is WaitForSeconds w ? Engine.s_time + w.m_seconds : 0;
-                m_wait = top.Current as Coroutine;
                 m_endOfFrame = top.Current is WaitForEndOfFrame;
                 m_frame = m_endOfFrame && Engine.s_inFrame && !Engine.s_endOfFrame ? Engine.s_frame : Engine.s_frame + 1;
                 return;
@@ -239,6 +222,6 @@ namespace UnityEngine
         }
 
         internal bool Ready(bool endOfFrame) => !m_done && m_endOfFrame == endOfFrame && Engine.s_frame >= m_frame
-            && Engine.s_time + 1e-6 >= m_until && (m_wait == null || m_wait.m_done);
+            && Engine.s_time + 1e-6 >= m_until;
     }
 }

@@ -109,7 +109,6 @@ namespace UnityEngine
     public sealed class AudioSource : Behaviour
     {
         public float pitch = 1f;
-        public float volume = 1f;
 
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
         {
@@ -133,6 +132,5 @@ namespace UnityEngine
     public sealed class SpriteRenderer : Component
     {
         public Sprite sprite;
-        public Color color = Color.white;
     }
 }

@@ -110,10 +110,6 @@ namespace UnityEngine
                 if (!(c is Transform) && !c.m_destroyed)
                 {
                     var n = (Component)Activator.CreateInstance(c.GetType(), true);
-                    if (c is Behaviour b)
-                    {
-                        ((Behaviour)n).m_enabled = b.m_enabled;
-                    }
                     g.Attach(n);
                     map[c] = n;
                 }

@@ -7,7 +7,6 @@ namespace UnityEngine
     // Axis-aligned in world space: the transform's position and scale apply, its rotation does not.
     public sealed class BoxCollider : Component
     {
-        public bool enabled = true;
         public Vector3 center;
         public Vector3 size = Vector3.one;
 
@@ -25,7 +24,6 @@ namespace UnityEngine
     {
         public Vector3 point;
         public Vector3 normal;
-        public float distance;
     }
 
     public static class Physics
@@ -44,7 +42,7 @@ namespace UnityEngine
                 }
                 foreach (Component c in go.m_components)
                 {
-                    if (!(c is BoxCollider box) || !box.enabled || box.bounds.Contains(origin))
+                    if (!(c is BoxCollider box) || box.bounds.Contains(origin))
                     {
                         continue;
                     }
@@ -70,7 +68,7 @@ namespace UnityEngine
                     {
                         var n = new float[3];
                         n[axis] = d[axis] > 0f ? -1f : 1f;
-                        hitInfo = new RaycastHit { point = origin + d * near, normal = new Vector3(n[0], n[1], n[2]), distance = near };
+                        hitInfo = new RaycastHit { point = origin + d * near, normal = new Vector3(n[0], n[1], n[2]) };
                         maxDistance = near;
                         hit = true;
                     }

@@ -64,10 +64,6 @@ namespace UnityEngine
         public static bool HasKey(string key) => s_values.ContainsKey(key);
         public static void DeleteAll() => s_values.Clear();
 
-        public static void Save()
-        {
-        }
-
         // Host: the keys become the file's, one a line: `int Key=5`, `float Key=1.5`, `string Key=text`.
         public static void Load(string path)
         {

@@ -37,12 +37,6 @@ namespace UnityEngine
             set => m_localRotation = m_parent is null ? value : Quaternion.Inverse(m_parent.rotation) * value;
         }
 
-        public Vector3 eulerAngles
-        {
-            get => rotation.eulerAngles;
-            set => rotation = Quaternion.Euler(value);
-        }
-
         public Vector3 up => rotation * Vector3.up;
 
         public Transform parent
@@ -51,8 +45,6 @@ namespace UnityEngine
             set => SetParent(value);
         }
 
-        public int childCount => m_children.Count;
-        public Transform GetChild(int index) => m_children[index];
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
         public Vector3 InverseTransformPoint(Vector3 p) => Div(Quaternion.Inverse(rotation) * (p - position), lossyScale);
 

@@ -12,7 +12,6 @@ namespace UnityEngine.Events
         List<UnityAction> m_calls = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => m_calls.Add(call);
-        public void RemoveListener(UnityAction call) => m_calls.Remove(call);
 
         public void Invoke()
         {
