@@ -9,7 +9,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Plays the engine's part: registers the scenes, starts the app and runs typed commands, each
-/// followed by one frame (wait by as many as its seconds). The exe and the tests both go through this class.
+/// followed by one frame (wait by as many as its seconds). The exe and the tests both go through
+/// this class.
 /// </summary>
 public class GameHost
 {
