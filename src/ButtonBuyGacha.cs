@@ -44,10 +44,10 @@ public class ButtonBuyGacha : MonoBehaviour, IPointerDownHandler, IPointerUpHand
         m_notAvailableContent.SetActive(false);
         m_allOutContent.SetActive(false);
 
-        // Once every item is owned, the button shows the all-out state and keeps its previous
-        // m_enabled value.
+        // Once every item is owned, the button shows the all-out state and is disabled.
         if (SaveData.HasPlayerGotAllCustomizationItems())
         {
+            m_enabled = false;
             m_allOutContent.SetActive(true);
             return;
         }

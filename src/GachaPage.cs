@@ -35,6 +35,8 @@ public class GachaPage : MonoBehaviour
 
     public ScrollingLoopingText m_loopingText;
 
+    Coroutine m_openSequence;
+
     public void Open()
     {
         m_content.SetActive(true);
@@ -45,7 +47,7 @@ public class GachaPage : MonoBehaviour
         m_loopingText.Initialize();
         
         m_animator.Play(m_animClipAppear.name);
-        StartCoroutine(OpenSequence());
+        m_openSequence = StartCoroutine(OpenSequence());
 
         m_closeButton.SetActive(true);
 
@@ -65,7 +67,9 @@ public class GachaPage : MonoBehaviour
 
     public void Close()
     {
-        // The camera is turned back on before the disappear animation plays.
+        // The camera is turned back on before the disappear animation plays, and an open sequence
+        // that is still waiting no longer turns it off.
+        StopCoroutine(m_openSequence);
         m_camera.SetActive(true);
 
         m_animator.Play(m_animClipDisappear.name);

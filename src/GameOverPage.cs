@@ -220,6 +220,7 @@ public class GameOverPage : UIPage
         {
             AndroidJavaObject appInfo = appsList.Call<AndroidJavaObject>("get", i);
             string packageNew = appInfo.Get<string>("packageName");
+            appInfo.Dispose();
 
             // Exact ordinal-style match on the package name.
             if (packageNew.CompareTo(package) == 0)

@@ -119,8 +119,8 @@ public class Mars : SingletonBehaviour<Mars> {
         go.transform.parent = transform;
         PeopleOnMars mars = go.GetComponent<PeopleOnMars>();
         mars.SetOnSurface(justLanded);
-        // Only settlers that spawn inside the speech radius can ever be chosen to speak.
-        if((go.transform.position - m_centerNode.position).magnitude <= m_maxRadiusForSpeechBubble) {
+        // Only active settlers that spawn inside the speech radius can ever be chosen to speak.
+        if(go.activeSelf && (go.transform.position - m_centerNode.position).magnitude <= m_maxRadiusForSpeechBubble) {
             PeopleOnMars.Add(mars);
         }
     }

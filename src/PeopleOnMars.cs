@@ -241,8 +241,7 @@ public class PeopleOnMars : MonoBehaviour {
 
         RaycastHit hit;
         // This ray hits every layer and goes at most 150 units. A settler with nothing below it in
-        // that range is turned off instead of floating, but it stays in Mars.PeopleOnMars if it
-        // was added there.
+        // that range is turned off instead of floating, and Mars leaves it out of PeopleOnMars.
         if(Physics.Raycast(transform.position, Vector3.down, out hit, 150f)) {
             transform.position = hit.point;
             transform.rotation = Quaternion.FromToRotation(transform.up, hit.normal);

@@ -89,10 +89,10 @@ public class SpinnerRing : MonoBehaviour
     {
         while (true)
         {
-            // This runs every rendered frame but scales by the fixed step, so the idle pull
-            // depends on the frame rate.
+            // This runs once a physics step and scales by the fixed step, so the idle pull does
+            // not depend on the frame rate.
             m_rb.AddTorque(Vector3.forward * m_idleForce * Time.fixedDeltaTime, ForceMode.Acceleration);
-            yield return null;
+            yield return new WaitForFixedUpdate();
         }
     }
 

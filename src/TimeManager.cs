@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public class TimeManager : SingletonBehaviour<TimeManager>
 {
@@ -22,9 +23,9 @@ public class TimeManager : SingletonBehaviour<TimeManager>
 
     public void SaveCurrentTimeStamp()
     {
-        // The timestamp is written in the current culture's default format, and Convert.ToDateTime
-        // parses it back using the same culture.
-        PlayerPrefs.SetString("SuspendTimeStamp", DateTime.UtcNow.ToString());
+        // The timestamp is written in the invariant culture's format, and Convert.ToDateTime parses
+        // it back with the same culture, whatever the device's culture is.
+        PlayerPrefs.SetString("SuspendTimeStamp", DateTime.UtcNow.ToString(CultureInfo.InvariantCulture));
     }
 
     private int SecondsBetweenDateTimes(DateTime dt1, DateTime dt2)
@@ -36,7 +37,7 @@ public class TimeManager : SingletonBehaviour<TimeManager>
 
     private DateTime ConvertStringToDateTime(string str)
     {
-        return Convert.ToDateTime(str);
+        return Convert.ToDateTime(str, CultureInfo.InvariantCulture);
     }
 
     public void OnApplicationPause(bool paused)
@@ -50,9 +51,9 @@ public class TimeManager : SingletonBehaviour<TimeManager>
         }
         else
         {
-            // On the very first launch no timestamp exists to parse, so the method returns before
-            // reading one.
-            if(SaveData.IsFirstLaunchTime())
+            // On the very first launch, or before any pause has saved a timestamp, none exists to
+            // parse, so the method returns before reading one.
+            if(SaveData.IsFirstLaunchTime() || !PlayerPrefs.HasKey("SuspendTimeStamp"))
             {
                 SaveData.SetFirstLaunch();
                 return;

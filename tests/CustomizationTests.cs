@@ -59,7 +59,12 @@ public class CustomizationTests
     public void PrizeDrawWinsEquipsAndClosesThePages()
     {
         using TestGame game = new TestGame("int Coins=100");
-        game.Run("click Customize", "click OpenGacha");
+        // Closed while it appears: the camera stays on.
+        game.Run("click Customize", "click OpenGacha", "click CloseGacha", "wait 1");
+        Assert.False(TestGame.Shows("GachaContent"));
+        Assert.True(TestGame.Shows("MainCamera"));
+
+        game.Run("click OpenGacha");
         Assert.True(TestGame.Shows("LoopingText"));
         Assert.Equal("100", TestGame.Text("GachaPrice"));
         Assert.True(TestGame.Shows("BuyUp"));

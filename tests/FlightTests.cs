@@ -158,6 +158,12 @@ public class FlightTests
         }
         Assert.True(spoke);
 
+        // A settler with no ground below is turned off and left out of the speech list.
+        GameHost.Find("Ground").SetActive(false);
+        int listed = Mars.Instance.PeopleOnMars.Count;
+        Mars.Instance.LandPeople(1);
+        Assert.Equal(listed, Mars.Instance.PeopleOnMars.Count);
+
         Assert.Contains("[share] screenshot.png", game.Run("click Share", "wait 0.3"));
         game.Run("click Continue", "wait 0.1");
         Assert.True(TestGame.Shows("RankUpPageContent"));

@@ -97,8 +97,12 @@ namespace UnityEngine
         }
     }
 
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
+        public void Dispose()
+        {
+        }
+
         public T Call<T>(string methodName, params object[] args) => Answer<T>();
         public T Get<T>(string fieldName) => Answer<T>();
         public T GetStatic<T>(string fieldName) => Answer<T>();
