@@ -116,7 +116,7 @@ public class ButtonAddPeople : MonoBehaviour, IPointerDownHandler, IPointerUpHan
 
             CheckFinance();
 
-            SingletonBehaviour<AudioManager>.Instance.PlaySFX(SingletonBehaviour<AudioManager>.Instance.Clips.spawnPeople, 0.5f, 1f, false);
+            AudioManager.Instance.PlaySFX(AudioManager.Instance.Clips.spawnPeople, 0.5f, 1f, false);
             m_tutorial.SetActive(false);
         }
     }

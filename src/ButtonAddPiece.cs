@@ -15,7 +15,7 @@ public class ButtonAddPiece : MonoBehaviour
         int engineCount = SaveData.GetEngineCount();
         // The button hides itself once the engine count reaches the number of setups the rocket
         // supports.
-        bool maxLevel = engineCount >= SingletonBehaviour<Rocket>.Instance.EngineSetup.Length;
+        bool maxLevel = engineCount >= Rocket.Instance.EngineSetup.Length;
         if (maxLevel)
         {
             gameObject.SetActive(false);
@@ -73,18 +73,18 @@ public class ButtonAddPiece : MonoBehaviour
             int currentAmount = SaveData.GetEngineCount();
             SaveData.SaveEngineCount(currentAmount+1);
 
-            SingletonBehaviour<ExplosionFlash>.Instance.Flash();
-            SingletonBehaviour<Rocket>.Instance.InitializeEngines(SaveData.GetLastUsedCustomizationItem());
-            SingletonBehaviour<RocketTower>.Instance.SetScale();
-            SingletonBehaviour<AudioManager>.Instance.PlaySFX(SingletonBehaviour<AudioManager>.Instance.Clips.rocketConstruct);
-            SingletonBehaviour<RocketEffects>.Instance.PlayConstructParticle();
+            ExplosionFlash.Instance.Flash();
+            Rocket.Instance.InitializeEngines(SaveData.GetLastUsedCustomizationItem());
+            RocketTower.Instance.SetScale();
+            AudioManager.Instance.PlaySFX(AudioManager.Instance.Clips.rocketConstruct);
+            RocketEffects.Instance.PlayConstructParticle();
 
             // Start is called again to update the price and colours for the next piece, or to hide
             // the button at max level.
             Start();
-            SingletonBehaviour<IngameUIManager>.Instance.MainPage.Start();
-            SingletonBehaviour<IngameUIManager>.Instance.CheckColonization();
-            SingletonBehaviour<IngameUIManager>.Instance.UpdateEnginePieceTexts();
+            IngameUIManager.Instance.MainPage.Start();
+            IngameUIManager.Instance.CheckColonization();
+            IngameUIManager.Instance.UpdateEnginePieceTexts();
 
             // m_tutorial is used here without the null check that CheckTutorial performs.
             m_tutorial.SetActive(false);

@@ -93,7 +93,7 @@ public class ButtonBuyGacha : MonoBehaviour, IPointerDownHandler, IPointerUpHand
         if (!m_enabled)
             return;
 
-        SingletonBehaviour<AudioManager>.Instance.PlaySFX(SingletonBehaviour<AudioManager>.Instance.Clips.buttonGachaActivate);
+        AudioManager.Instance.PlaySFX(AudioManager.Instance.Clips.buttonGachaActivate);
 
         m_upContent.SetActive(false);
         m_downContent.SetActive(true);

@@ -10,6 +10,6 @@ public class ButtonClickAudio : MonoBehaviour
 
     void PlayClickAudio()
     {
-        SingletonBehaviour<AudioManager>.Instance.PlaySFX(SingletonBehaviour<AudioManager>.Instance.Clips.buttonClick);
+        AudioManager.Instance.PlaySFX(AudioManager.Instance.Clips.buttonClick);
     }
 }

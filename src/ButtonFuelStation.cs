@@ -50,7 +50,7 @@ public class ButtonFuelStation : MonoBehaviour
         int level = SaveData.GetFuelStationLevel();
         // The button hides at the second-to-last index, because buying increments the level to the
         // final upgrade.
-        if(level >= SingletonBehaviour<FuelStation>.Instance.m_upgrades.Length-1)
+        if(level >= FuelStation.Instance.m_upgrades.Length-1)
         {
             m_canShowTutorial = false;
             gameObject.SetActive(false);
@@ -84,15 +84,15 @@ public class ButtonFuelStation : MonoBehaviour
             int currentLevel = SaveData.GetFuelStationLevel();
             SaveData.SetFuelStationLevel(currentLevel+1);
 
-            SingletonBehaviour<ExplosionFlash>.Instance.Flash();
-            SingletonBehaviour<AudioManager>.Instance.PlaySFX(SingletonBehaviour<AudioManager>.Instance.Clips.rocketConstruct);
+            ExplosionFlash.Instance.Flash();
+            AudioManager.Instance.PlaySFX(AudioManager.Instance.Clips.rocketConstruct);
 
             // Start is called again to refresh the price, colours and max-level hiding for the
             // next level.
             Start();
-            SingletonBehaviour<IngameUIManager>.Instance.MainPage.Start();
+            IngameUIManager.Instance.MainPage.Start();
 
-            SingletonBehaviour<FuelStation>.Instance.SetLevel(currentLevel + 1, true);
+            FuelStation.Instance.SetLevel(currentLevel + 1, true);
             // A fuel upgrade also makes the Mars launch available straight away.
             Countdown.SetMarsTimerToZero();
 

@@ -10,7 +10,7 @@ public class ButtonStartIgnition : MonoBehaviour
 		}
 		else if (GameManager.CurrentPlanet.Origin == Planet.Type.Mars)
 		{
-			if (SingletonBehaviour<Countdown>.Instance.CanLaunch)
+			if (Countdown.Instance.CanLaunch)
 			{
 				Launch();
 				// The Mars timer is reset only after a successful launch.
@@ -25,8 +25,8 @@ public class ButtonStartIgnition : MonoBehaviour
 
 	void Launch()
     {
-        SingletonBehaviour<Rocket>.Instance.StartCountdown();
-        SingletonBehaviour<Countdown>.Instance.StartCountdown();
+        Rocket.Instance.StartCountdown();
+        Countdown.Instance.StartCountdown();
 
         // The button removes itself once the launch starts, so it cannot trigger a second one.
         Destroy(gameObject);
@@ -40,6 +40,6 @@ public class ButtonStartIgnition : MonoBehaviour
             fuelStation.ShowTutorial();
         } 
        
-        SingletonBehaviour<Countdown>.Instance.LaunchFail();
+        Countdown.Instance.LaunchFail();
 	}
 }

@@ -64,7 +64,7 @@ public class CustomizationButton : MonoBehaviour
             return;
 
         m_selectedHighlighter.SetActive(true);
-        SingletonBehaviour<RocketCustomization>.Instance.AssignItem(Item);
+        RocketCustomization.Instance.AssignItem(Item);
         // Refreshes every button so the highlight on the previously chosen item is switched off.
         m_customizationPage.UpdateButtonStates();
     }

@@ -26,7 +26,7 @@ public class CustomizationPage : UIPage {
     {
         m_customizationButtons = new List<CustomizationButton>();
 
-        for (int i = 0; i < SingletonBehaviour<RocketCustomization>.Instance.Items.Length; i++)
+        for (int i = 0; i < RocketCustomization.Instance.Items.Length; i++)
         {
             GameObject item = Instantiate(m_buttonPrefab.gameObject, Vector3.zero, Quaternion.identity) as GameObject;
             item.transform.SetParent(m_buttonParent);
@@ -35,7 +35,7 @@ public class CustomizationPage : UIPage {
 
             CustomizationButton btn = item.GetComponent<CustomizationButton>();
 
-            btn.Initialize(SingletonBehaviour<RocketCustomization>.Instance.Items[i]);
+            btn.Initialize(RocketCustomization.Instance.Items[i]);
             m_customizationButtons.Add(btn);
         }
     }

@@ -230,7 +230,7 @@ public class IngameUIManager : SingletonBehaviour<IngameUIManager> {
 
     public void ShareScreenshot()
     {
-        if (SingletonBehaviour<GameManager>.Instance.EndReason == GameManager.EndSituation.LandedOnPlanet)
+        if (GameManager.Instance.EndReason == GameManager.EndSituation.LandedOnPlanet)
         {
             // Ignores taps while a screenshot is already in progress.
             if (m_marsScreenshotRoutine != null)
@@ -240,16 +240,16 @@ public class IngameUIManager : SingletonBehaviour<IngameUIManager> {
         }
         else
         {
-            SingletonBehaviour<SharePlatform>.Instance.Share();
+            SharePlatform.Instance.Share();
         }
     }
 
     IEnumerator MarsScreenshotSequence()
     {
         // Waits 0.2 s after requesting the screenshot so it is presumably ready before sharing.
-        SingletonBehaviour<SharePlatform>.Instance.TakeScreenshot(0.1f);
+        SharePlatform.Instance.TakeScreenshot(0.1f);
         yield return new WaitForSeconds(0.2f);
-        SingletonBehaviour<SharePlatform>.Instance.Share();
+        SharePlatform.Instance.Share();
         m_marsScreenshotRoutine = null;
     }
 

@@ -57,7 +57,7 @@ public class Mars : SingletonBehaviour<Mars> {
         while(true) {
             // Waits in short polls until somebody is in range and the game ended on Mars, so the 5
             // to 15 second delay only starts counting then.
-            if(PeopleOnMars.Count <= 0 || SingletonBehaviour<GameManager>.Instance.EndReason != GameManager.EndSituation.LandedOnPlanet) {
+            if(PeopleOnMars.Count <= 0 || GameManager.Instance.EndReason != GameManager.EndSituation.LandedOnPlanet) {
                 yield return new WaitForSeconds(0.1f);
                 continue;
             }
@@ -82,11 +82,11 @@ public class Mars : SingletonBehaviour<Mars> {
     }
 
     public void Place() {
-        int currentScore = SingletonBehaviour<GameManager>.Instance.Score;
+        int currentScore = GameManager.Instance.Score;
         bool marsIsEnabled = GameManager.IsPlanetEnabled(Planet.Type.Mars);
         Vector3 pos = Vector3.zero;
 
-        if(SingletonBehaviour<GameManager>.Instance.IsMarsReachedMinus() && marsIsEnabled) {
+        if(GameManager.Instance.IsMarsReachedMinus() && marsIsEnabled) {
             // The position grows linearly with score. For example, a score of 1000 gives x 90 and
             // y 460, and the caps below are reached at scores of about 13222 for x and 10837 for
             // y.

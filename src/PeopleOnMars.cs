@@ -181,13 +181,13 @@ public class PeopleOnMars : MonoBehaviour {
         m_speechBubble.gameObject.SetActive(false);
         // Frees the scene for the next bubble. If this coroutine stops before it gets here, the
         // flag stays set and Mars never starts another bubble.
-        SingletonBehaviour<Mars>.Instance.SetSpeechBubbleActive(false);
+        Mars.Instance.SetSpeechBubbleActive(false);
     }
 
     void Update() {
         // Checks the speech area about every 0.2 seconds instead of on every frame.
         if(m_checkAreaTimer >= 0.2f) {
-            SingletonBehaviour<Mars>.Instance.IsWithinSpeechArea(this);
+            Mars.Instance.IsWithinSpeechArea(this);
             m_checkAreaTimer = 0f;
         }
 

@@ -22,7 +22,7 @@ public class SpinnerTimer : MonoBehaviour
 
     public static void InitializeTime()
 	{
-        float secondsSinceSuspend = SingletonBehaviour<TimeManager>.Instance.SecondsSinceSuspend;
+        float secondsSinceSuspend = TimeManager.Instance.SecondsSinceSuspend;
         // With no saved value it defaults to 14400 seconds, which is the four-hour wait. Time
         // spent suspended is taken off that.
         float timeLeftInSeconds = PlayerPrefs.GetFloat(m_keyID, 14400f);

@@ -62,9 +62,9 @@ public class TimeManager : SingletonBehaviour<TimeManager>
             SecondsSinceSuspend = SecondsBetweenDateTimes(DateTime.UtcNow, ConvertStringToDateTime(PlayerPrefs.GetString("SuspendTimeStamp")));
             OnApplicationUnpaused?.Invoke(SecondsSinceSuspend);
 
-            if (SingletonBehaviour<IngameUIManager>.Instance != null)
+            if (IngameUIManager.Instance != null)
             {
-                SingletonBehaviour<IngameUIManager>.Instance.ShowWelcomePage();
+                IngameUIManager.Instance.ShowWelcomePage();
             }
         }
     }
