@@ -154,7 +154,7 @@ public class Countdown : SingletonBehaviour<Countdown>
     IEnumerator CountdownSequence()
     {
         m_timerContent.SetActive(false);        
-        m_tapToStart.transform.gameObject.SetActive(false);
+        m_tapToStart.gameObject.SetActive(false);
         m_countDownContainer.SetActive(true);
 
         var delay = 0.75f;

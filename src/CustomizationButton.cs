@@ -53,7 +53,7 @@ public class CustomizationButton : MonoBehaviour
         }
         else
         {
-            m_lockedContent.gameObject.SetActive(true);
+            m_lockedContent.SetActive(true);
         }
     }
 

@@ -28,7 +28,7 @@ public class CustomizationPage : UIPage {
 
         for (int i = 0; i < RocketCustomization.Instance.Items.Length; i++)
         {
-            GameObject item = Instantiate(m_buttonPrefab.gameObject, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject item = Instantiate(m_buttonPrefab, Vector3.zero, Quaternion.identity);
             item.transform.SetParent(m_buttonParent);
             item.transform.localScale = Vector3.one;
             item.transform.localPosition = Vector3.zero;

@@ -197,9 +197,7 @@ public class GameOverPage : UIPage
 
     void OpenFacebookAndroid()
     {
-        bool tmp = checkPackageAppIsPresent("com.facebook.katana");
-
-        if (tmp)                
+        if (checkPackageAppIsPresent("com.facebook.katana"))                
             Application.OpenURL("fb://page/100000000000001");
         
         else                

@@ -48,7 +48,7 @@ public class IngameUIManager : SingletonBehaviour<IngameUIManager> {
 
         if (!SaveData.HasTutorialBeenShown())
         {
-            TutorialViewer.ShowIndividualTutorial(global::TutorialViewer.Tutorial.HowToPlay);
+            TutorialViewer.ShowIndividualTutorial(TutorialViewer.Tutorial.HowToPlay);
         }
 
         if (GameManager.CurrentPlanet.Origin == Planet.Type.Mars)
@@ -56,7 +56,7 @@ public class IngameUIManager : SingletonBehaviour<IngameUIManager> {
             if (!SaveData.HasAccessedMarsBefore())
             {
                 SaveData.SetAccessedMarsBefore();
-                TutorialViewer.ShowIndividualTutorial(global::TutorialViewer.Tutorial.WelcomeToMars);
+                TutorialViewer.ShowIndividualTutorial(TutorialViewer.Tutorial.WelcomeToMars);
             }
         }
 
@@ -129,7 +129,7 @@ public class IngameUIManager : SingletonBehaviour<IngameUIManager> {
 
         if (GameManager.IsPlanetEnabled(Planet.Type.Mars) && !SaveData.HasMarsColonizationTutorialBeenShown())
         {
-            TutorialViewer.ShowIndividualTutorial(global::TutorialViewer.Tutorial.MarsUnlock);
+            TutorialViewer.ShowIndividualTutorial(TutorialViewer.Tutorial.MarsUnlock);
         }
     }
 
@@ -297,7 +297,7 @@ public class IngameUIManager : SingletonBehaviour<IngameUIManager> {
         // While Mars is inaccessible, the tutorial explaining how to reach it is shown instead.
         if (!GameManager.IsPlanetAccessible(Planet.Type.Mars))
         {
-            TutorialViewer.ShowIndividualTutorial(global::TutorialViewer.Tutorial.AccessMars);
+            TutorialViewer.ShowIndividualTutorial(TutorialViewer.Tutorial.AccessMars);
             return;
         }
 

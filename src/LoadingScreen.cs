@@ -32,8 +32,7 @@ public class LoadingScreen : MonoBehaviour {
 
         while (time < 1f)
         {
-            float x = Mathf.Lerp(0, 1f, time);
-            c.a = x;
+            c.a = Mathf.Lerp(0, 1f, time);
             m_image.color = c;
             // m_fadeTime must be above zero; with 0.5 s, each fade lasts about half a second.
             time += Time.deltaTime / m_fadeTime;
@@ -56,10 +55,9 @@ public class LoadingScreen : MonoBehaviour {
 
         while (time < 1f)
         {
-            float x = Mathf.Lerp(1, 0, time);
             // Uses the original color c, so the fade-out keeps the starting tint rather than the
             // black set above.
-            c.a = x;
+            c.a = Mathf.Lerp(1, 0, time);
             m_image.color = c;
             time += Time.deltaTime / m_fadeTime;
             yield return null;

@@ -107,8 +107,8 @@ public class Mars : SingletonBehaviour<Mars> {
     }
 
     void InstantiatePerson() {
-        Vector3 min = new Vector3(m_peopleArea.bounds.min.x, m_peopleArea.bounds.min.y, m_peopleArea.bounds.min.z);
-        Vector3 max = new Vector3(m_peopleArea.bounds.max.x, m_peopleArea.bounds.max.y, m_peopleArea.bounds.max.z);
+        Vector3 min = m_peopleArea.bounds.min;
+        Vector3 max = m_peopleArea.bounds.max;
         Vector3 pos = new Vector3(Random.Range(min.x, max.x), Random.Range(min.y, max.y), Random.Range(min.z, max.z));
         InstantiatePerson(pos, false);
     }

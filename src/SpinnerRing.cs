@@ -74,7 +74,7 @@ public class SpinnerRing : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
 
         Vector3 euler = transform.eulerAngles;
-        transform.rotation = Quaternion.Euler(euler.x, euler.y, UnityEngine.Random. Range(0f, 360f));
+        transform.rotation = Quaternion.Euler(euler.x, euler.y, UnityEngine.Random.Range(0f, 360f));
 
     }
 
@@ -193,8 +193,7 @@ public class SpinnerRing : MonoBehaviour
 
             case Spinner.Dim.Bottom_Full:
                 // In the Bottom modes only the Bottom ring is dimmed, and the Top ring is cleared.
-                bool fullyDim = m_type == Type.Bottom;
-                if (fullyDim)
+                if (m_type == Type.Bottom)
                 {
                     m_dimHole.SetActive(false);
                     m_dimFull.SetActive(true);
@@ -207,8 +206,7 @@ public class SpinnerRing : MonoBehaviour
                 break;
 
             case Spinner.Dim.Bottom_Hole:
-                bool holeDim = m_type == Type.Bottom;
-                if (holeDim)
+                if (m_type == Type.Bottom)
                 {
                     m_dimHole.SetActive(true);
                     m_dimFull.SetActive(false);
@@ -222,8 +220,7 @@ public class SpinnerRing : MonoBehaviour
 
             case Spinner.Dim.Top_Full:
                 // In the Top modes only the Top ring is dimmed, and the Bottom ring is cleared.
-                bool fullyDim2 = m_type == Type.Top;
-                if (fullyDim2)
+                if (m_type == Type.Top)
                 {
                     m_dimHole.SetActive(false);
                     m_dimFull.SetActive(true);
@@ -236,8 +233,7 @@ public class SpinnerRing : MonoBehaviour
                 break;
 
             case Spinner.Dim.Top_Hole:
-                bool holeDim2 = m_type == Type.Top;
-                if (holeDim2)
+                if (m_type == Type.Top)
                 {
                     m_dimHole.SetActive(true);
                     m_dimFull.SetActive(false);

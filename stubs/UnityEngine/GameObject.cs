@@ -21,7 +21,6 @@ namespace UnityEngine
         }
 
         public Transform transform => (Transform)m_components[0];
-        public GameObject gameObject => this;
         public bool activeSelf => m_activeSelf;
         public bool activeInHierarchy => !m_destroyed && m_activeSelf && (transform.m_parent is null || transform.m_parent.m_gameObject.activeInHierarchy);
         internal GameObject Root => transform.m_parent is null ? this : transform.m_parent.m_gameObject.Root;
