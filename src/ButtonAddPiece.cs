@@ -53,9 +53,9 @@ public class ButtonAddPiece : MonoBehaviour
         bool canAfford = ResourceManager.HasEnoughCoins(upgradePrice);
         // The tutorial only shows on Earth, when the player can afford the piece and has exactly
         // five engines.
-        bool engineAmount = engineCount == 5;
-        bool planet = GameManager.CurrentPlanet.Origin == Planet.Type.Earth;
-        if (canAfford && engineAmount && planet)
+        bool hasFiveEngines = engineCount == 5;
+        bool onEarth = GameManager.CurrentPlanet.Origin == Planet.Type.Earth;
+        if (canAfford && hasFiveEngines && onEarth)
         {
             m_tutorial.SetActive(true);
         }

@@ -217,11 +217,11 @@ public class GameOverPage : UIPage
         for (int i = 0; i < size; i++)
         {
             AndroidJavaObject appInfo = appsList.Call<AndroidJavaObject>("get", i);
-            string packageNew = appInfo.Get<string>("packageName");
+            string packageName = appInfo.Get<string>("packageName");
             appInfo.Dispose();
 
             // Exact ordinal-style match on the package name.
-            if (packageNew.CompareTo(package) == 0)
+            if (packageName.CompareTo(package) == 0)
             {
                 return true;
             }

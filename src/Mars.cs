@@ -117,11 +117,11 @@ public class Mars : SingletonBehaviour<Mars> {
 
         GameObject go = GameObject.Instantiate(m_personPrefab, pos, Quaternion.identity);
         go.transform.parent = transform;
-        PeopleOnMars mars = go.GetComponent<PeopleOnMars>();
-        mars.SetOnSurface(justLanded);
+        PeopleOnMars person = go.GetComponent<PeopleOnMars>();
+        person.SetOnSurface(justLanded);
         // Only active settlers that spawn inside the speech radius can ever be chosen to speak.
         if(go.activeSelf && (go.transform.position - m_centerNode.position).magnitude <= m_maxRadiusForSpeechBubble) {
-            PeopleOnMars.Add(mars);
+            PeopleOnMars.Add(person);
         }
     }
 

@@ -145,9 +145,9 @@ public class PeopleOnMars : MonoBehaviour {
 
     void Awake() {
         //make sure size of each guy varies a bit
-        float s = Random.Range(0.8f, 1.0f);
+        float scale = Random.Range(0.8f, 1.0f);
         // Multiplies the prefab's own scale, so settlers end up 80% to 100% of the prefab size.
-        transform.localScale *= s;
+        transform.localScale *= scale;
 
         //yes, the movement is very simple and quick hack
         m_dir.x			= Random.Range(-1f, 1f);

@@ -28,11 +28,11 @@ public class TimeManager : SingletonBehaviour<TimeManager>
         PlayerPrefs.SetString("SuspendTimeStamp", DateTime.UtcNow.ToString(CultureInfo.InvariantCulture));
     }
 
-    private int SecondsBetweenDateTimes(DateTime dt1, DateTime dt2)
+    private int SecondsBetweenDateTimes(DateTime end, DateTime start)
     {
         // The value is truncated to whole seconds, and it is negative if the clock has moved back
         // since the save.
-        return (int)dt1.Subtract(dt2).TotalSeconds;
+        return (int)end.Subtract(start).TotalSeconds;
     }
 
     private DateTime ConvertStringToDateTime(string str)
