@@ -197,7 +197,7 @@ public class GameOverPage : UIPage
 
     void OpenFacebookAndroid()
     {
-        if (checkPackageAppIsPresent("com.facebook.katana"))                
+        if (checkPackageAppIsPresent("com.facebook.katana"))
             Application.OpenURL("fb://page/100000000000001");
         
         else                
